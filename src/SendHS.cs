@@ -1,0 +1,10 @@
+using UnityEngine;
+[System.Serializable]
+public class SendHS : MonoBehaviour
+{
+	
+	/// <summary>
+	/// Empty component.
+	/// </summary>
+	public void Main (){}
+}
