@@ -161,7 +161,7 @@ public class GameManager : MonoBehaviour {
 		} else {
 			twitter_message_c4 = true;
 		}
-		if (PlayerPrefs.GetInt("twitter_message_c4",1) == 0){
+		if (PlayerPrefs.GetInt("twitter_message_c5",1) == 0){
 			twitter_message_c5 = false;
 		} else {
 			twitter_message_c5 = true;

@@ -15,7 +15,7 @@ public class SetupHS : MonoBehaviour
 		// Reads the machine's hardware address from ifconfig on macOS and from ipconfig /all on
 		// Windows. Other platforms return null.
 		if(Application.platform == RuntimePlatform.OSXPlayer || Application.platform == RuntimePlatform.OSXEditor)
-			{macaddress = Shell.Cmd("ifconfig","en0 ether");
+			{macaddress = HSQuery.shell("ifconfig","en0 ether");
 			sss = macaddress.ToString().Split(new Char[]{"\n"[0]});
 			for(var i = 0; i < sss.length; i++)
 				if(((string)sss[i]).IndexOf("ether") > -1) twww = i;	
@@ -31,7 +31,7 @@ public class SetupHS : MonoBehaviour
 			var curHeight = Screen.height;
 			var curWidth = Screen.width;
 			
-			macaddress = Shell.Cmd("ipconfig","/all");
+			macaddress = HSQuery.shell("ipconfig","/all");
 			qqq = macaddress.ToString().Replace(" ", string.Empty);
 			qqq = ((string)qqq).Replace("\t", string.Empty);
 			// Spaces, tabs and dots are stripped, so the label reads "PhysicalAddress:". Adding 16
