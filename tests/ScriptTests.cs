@@ -18,7 +18,8 @@ public class ScriptTests : GameTest {
 			GameManager.opt_sound = i;
 			manager.setSound();
 			sfx[i] = manager.can_sfx();
-			music[i] = manager.audioclip.isPlaying;
+			music[i] = manager.can_music();
+			Assert.Equal(music[i], manager.audioclip.isPlaying);
 		}
 		Assert.Equal(new[] { false, true, false, true }, sfx);
 		Assert.Equal(new[] { false, false, true, true }, music);

@@ -205,6 +205,7 @@ namespace UnityEngine {
 		internal static double now { get { return clock.Elapsed.TotalSeconds; } }
 
 		// New behaviours start, coroutines go on, OnGUI draws, then a level that was asked for is loaded.
+		// Time.deltaTime is the real time since the last frame, at most a third of a second as in Unity.
 		public static void Frame() {
 			Time.deltaTime = (float)Math.Min(now - lastFrame, 1.0 / 3);
 			lastFrame = now;
