@@ -16,12 +16,12 @@ namespace UnityEngine {
 			set { objectName = value; }
 		}
 
+		// The scripts destroy whole objects only.
 		public static void Destroy(Object obj) {
-			obj.destroyed = true;
-			if (obj is GameObject) {
-				foreach (Component c in ((GameObject)obj).components) c.destroyed = true;
-				Engine.objects.Remove((GameObject)obj);
-			} else ((Component)obj).gameObject.components.Remove((Component)obj);
+			GameObject go = (GameObject)obj;
+			go.destroyed = true;
+			foreach (Component c in go.components) c.destroyed = true;
+			Engine.objects.Remove(go);
 		}
 
 		public static void DontDestroyOnLoad(Object target) {

@@ -22,15 +22,9 @@ namespace UnityEngine {
 		}
 	}
 
+	// Where a GUI item stands; the text screen has no places, so nothing is kept.
 	public struct Rect {
-		public float x, y, width, height;
-
-		public Rect(float x, float y, float width, float height) {
-			this.x = x;
-			this.y = y;
-			this.width = width;
-			this.height = height;
-		}
+		public Rect(float x, float y, float width, float height) {}
 	}
 
 	public struct Color {
