@@ -7,12 +7,13 @@ using System.Threading;
 using UnityEngine;
 
 public static class Player {
-	public static string level = "";
+	private static string level;
 	private static GUITexture table;
 	private static string shown = "";
 
 	// The first scene: GameManager with its music, two sound sources, four clips, the skin, the themes' tables and the table.
 	public static GameManager FirstScene() {
+		level = Application.loadedLevelName;
 		GameObject go = new GameObject("GameManager");
 		go.active = false;
 		GameManager manager = go.AddComponent<GameManager>();
@@ -66,7 +67,7 @@ public static class Player {
 	// false once the game quits or loads a level that has no scene here.
 	public static bool RunUntilStill() {
 		Stopwatch still = Stopwatch.StartNew();
-		while (still.Elapsed.TotalSeconds < 0.5 || Engine.busy) {
+		while (still.Elapsed.TotalSeconds < 0.5) {
 			Engine.Frame();
 			if (Engine.quitting) return false;
 			if (Application.loadedLevelName != level) {
@@ -83,6 +84,8 @@ public static class Player {
 				shown = screen;
 				still.Restart();
 			}
+			// Stillness counts from the end of the last request, so that the coroutine waiting on it gets frames to take the answer.
+			if (Engine.busy) still.Restart();
 			Thread.Sleep(16);
 		}
 		return true;

@@ -19,7 +19,6 @@ public class GameTest : IDisposable {
 
 	public GameTest() {
 		Engine.Reset();
-		Player.level = "";
 		PlayerPrefs.path = Path.GetTempFileName();
 		HttpClient.DefaultProxy = new WebProxy("http://127.0.0.1:9");
 	}
@@ -52,7 +51,6 @@ public class GameTest : IDisposable {
 
 	protected static void Restart() {
 		Engine.Reset();
-		Player.level = "";
 		Player.FirstScene();
 		Player.RunUntilStill();
 	}
