@@ -108,8 +108,10 @@ public class Menu : MonoBehaviour {
 
 	public IEnumerator breakUpScores() {
 		while (true) {
-			if (GameManager.global_scores != "Error Accesing Scores Server" && GameManager.global_scores != "wait") {
-				if (GameManager.global_scores.Length > 0) {
+			if (GameManager.global_scores != "wait") {
+				if (GameManager.global_scores == "Error Accesing Scores Server") {
+					scoresList = new string[0];
+				} else if (GameManager.global_scores.Length > 0) {
 					scoresList = GameManager.global_scores.Substring(0,GameManager.global_scores.Length-1).Split("|"[0]);
 					if (scoresList.Length < 30) {
 						for (int i = scoresList.Length+1 ; i <= 30;i++) {

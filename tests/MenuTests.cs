@@ -82,6 +82,14 @@ public class MenuTests : GameTest {
 	}
 
 	[Fact]
+	public void GlobalScoresWithNoServerKeepTheirButtons() {
+		Start();
+		Do("click bGScores");
+		Assert.Contains("[bBack]", Engine.screen);
+		Assert.DoesNotContain(Engine.screen, line => line.EndsWith("(disabled)"));
+	}
+
+	[Fact]
 	public void PlayNormalResetsTheRoundAndLoadsTheLevel() {
 		Start();
 		GameManager.gameDiff = 3;
