@@ -7,7 +7,7 @@ using System.IO;
 
 namespace UnityEngine {
 	public static class PlayerPrefs {
-		public static string path = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "unity3d", "PlayerPrefs.txt");
+		public static string path = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData, Environment.SpecialFolderOption.DoNotVerify), "unity3d", "PlayerPrefs.txt");
 		private static Dictionary<string, object> values;
 		private static string loadedFrom;
 
