@@ -63,11 +63,11 @@ public static class Player {
 		return true;
 	}
 
-	// Runs frames, about 60 a second, until the screen has stayed the same for half a second with no request under way;
-	// false once the game quits or loads a level that has no scene here.
+	// Runs frames, about 60 a second, until the screen has stayed the same for half a second with no request or wait under way,
+	// or for 15 seconds at most; false once the game quits or loads a level that has no scene here.
 	public static bool RunUntilStill() {
-		Stopwatch still = Stopwatch.StartNew();
-		while (still.Elapsed.TotalSeconds < 0.5) {
+		Stopwatch still = Stopwatch.StartNew(), running = Stopwatch.StartNew();
+		while (still.Elapsed.TotalSeconds < 0.5 && running.Elapsed.TotalSeconds < 15) {
 			Engine.Frame();
 			if (Engine.quitting) return false;
 			if (Application.loadedLevelName != level) {
@@ -84,7 +84,7 @@ public static class Player {
 				shown = screen;
 				still.Restart();
 			}
-			// Stillness counts from the end of the last request, so that the coroutine waiting on it gets frames to take the answer.
+			// Stillness counts from the end of the last request or wait, so that the coroutine waiting on it gets frames to go on.
 			if (Engine.busy) still.Restart();
 			Thread.Sleep(16);
 		}

@@ -123,7 +123,7 @@ namespace UnityEngine {
 		internal MonoBehaviour owner;
 		internal bool done;
 		private IEnumerator routine;
-		private object waitFor;
+		internal object waitFor;
 		private float waitLeft;
 
 		internal Coroutine(MonoBehaviour owner, IEnumerator routine) {
@@ -199,8 +199,8 @@ namespace UnityEngine {
 		private static Stopwatch clock = Stopwatch.StartNew();
 		private static double lastFrame;
 
-		// True while a WWW is under way.
-		public static bool busy { get { return requests > 0; } }
+		// True while a WWW is under way or a coroutine waits out its seconds.
+		public static bool busy { get { return requests > 0 || coroutines.Exists(c => c.waitFor is WaitForSeconds); } }
 
 		internal static double now { get { return clock.Elapsed.TotalSeconds; } }
 
