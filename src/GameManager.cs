@@ -513,7 +513,7 @@ public class GameManager : MonoBehaviour {
 	public System.Collections.IEnumerator sendStartTweet(string status) {
 		float elapsed = 0.0f;
 		if (twitter_enabled) {
-				string url = "http://games.example/twitter/twitter.asp";
+				string url = "https://games.example/twitter/twitter.asp";
 			
 				WWWForm form = new WWWForm();
 			

@@ -29,9 +29,11 @@ public class GameTest : IDisposable {
 	}
 
 	protected void Serve(params string[] args) {
-		server = GameServers.Build(new[] { "--urls", "http://127.0.0.1:0" }.Concat(args).ToArray());
+		string certificate = Path.Combine(Path.GetTempPath(), "games.example.pem");
+		server = GameServers.Build(new[] { "--urls", "http://127.0.0.1:0;https://127.0.0.1:0", "--cert", certificate }.Concat(args).ToArray());
 		server.Start();
-		HttpClient.DefaultProxy = new WebProxy(server.Urls.First());
+		Environment.SetEnvironmentVariable("SSL_CERT_FILE", certificate);
+		HttpClient.DefaultProxy = new WebProxy(server.Urls.First(url => url.StartsWith("http:")));
 	}
 
 	// Runs frames until done holds, for so many seconds at most.

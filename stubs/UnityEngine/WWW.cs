@@ -1,8 +1,11 @@
-// Stand-in for Unity's WWW and WWWForm, not Unity: a real GET, or a POST of the form's fields, over HTTP with
-// HttpClient, so that the http_proxy setting applies.
+// Stand-in for Unity's WWW and WWWForm, not Unity: a real GET, or a POST of the form's fields, over HTTP or HTTPS with
+// HttpClient, so that the http_proxy and https_proxy settings apply. Certificates are checked against the system's
+// roots, or against those in the file that SSL_CERT_FILE names.
 using System;
 using System.Collections.Generic;
 using System.Net.Http;
+using System.Net.Security;
+using System.Security.Cryptography.X509Certificates;
 using System.Threading;
 
 namespace UnityEngine {
@@ -36,7 +39,14 @@ namespace UnityEngine {
 		public string data { get { return body; } }
 
 		private async void Fetch(string url, WWWForm form) {
-			using (HttpClient client = new HttpClient()) {
+			HttpClientHandler handler = new HttpClientHandler();
+			string roots = Environment.GetEnvironmentVariable("SSL_CERT_FILE");
+			if (roots != null) handler.ServerCertificateCustomValidationCallback = (request, certificate, chain, errors) => {
+				chain.ChainPolicy.TrustMode = X509ChainTrustMode.CustomRootTrust;
+				chain.ChainPolicy.CustomTrustStore.ImportFromPemFile(roots);
+				return (errors & ~SslPolicyErrors.RemoteCertificateChainErrors) == SslPolicyErrors.None && chain.Build(certificate);
+			};
+			using (HttpClient client = new HttpClient(handler)) {
 				try {
 					HttpResponseMessage response = form == null ? await client.GetAsync(url) : await client.PostAsync(url, new FormUrlEncodedContent(form.fields));
 					body = await response.Content.ReadAsStringAsync();
