@@ -86,21 +86,21 @@ public class Menu : MonoBehaviour {
 			if (curver.Length == 3) {			
 				if (int.Parse(newver[0]) > int.Parse(curver[0])) { 
 					download = true;
-					ver = versioncheck.data.ToString();
+					ver = versioncheck.data;
 				} else if (int.Parse(newver[0]) == int.Parse(curver[0]) && int.Parse(newver[1]) > int.Parse(curver[1])) {
 					download = true;
-					ver = versioncheck.data.ToString();
+					ver = versioncheck.data;
 				} else if (int.Parse(newver[0]) == int.Parse(curver[0]) && int.Parse(newver[1]) == int.Parse(curver[1]) && int.Parse(newver[2]) > int.Parse(curver[2])) {
 					download = true;
-					ver = versioncheck.data.ToString();
+					ver = versioncheck.data;
 				}
 			} else if (curver.Length == 2) {
 				if (int.Parse(newver[0]) > int.Parse(curver[0])) { 
 					download = true;
-					ver = versioncheck.data.ToString();
+					ver = versioncheck.data;
 				} else if (int.Parse(newver[0]) == int.Parse(curver[0]) && int.Parse(newver[1]) > int.Parse(curver[1])) {
 					download = true;
-					ver = versioncheck.data.ToString();
+					ver = versioncheck.data;
 				} 
 			}
 		}
@@ -134,10 +134,8 @@ public class Menu : MonoBehaviour {
 	
 	public void OnGUI () {
 		GUI.skin = GameManager.instance.mySkin;
-		float ga = alpha;
 		Color ca = GUI.color;
-		float temp = ga;
-		ca.a = temp;
+		ca.a = alpha;
 		GUI.color = ca;
 	
 		if (showStats) {
