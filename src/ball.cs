@@ -28,7 +28,7 @@ public class ball : MonoBehaviour
     /// </summary>
     public void  Awake (){
 		myT = transform;
-		myCollider = (Collider)this.collider;
+		myCollider = this.collider;
 		mySelector.active = false;
 		if(GameManager.bonusLevel){
 			myOnMaterial = myOnMaterialRed;
@@ -149,23 +149,20 @@ public class ball : MonoBehaviour
 		// The random range is picked once per drop, so each ball bounces to its own height.
 		var ran = Random.Range(0.3f,0.7f);		
 		while(myT.position.y > posy){
-			var tempy = myT.position.y - 0.4f;
 			var v = myT.position;
-			v.y = tempy;
+			v.y -= 0.4f;
 			myT.position = v;
 			yield return null;
 			}
 		while(myT.position.y < posy + ran){
-			var tempy2 = myT.position.y + 0.2f;
 			var v2 = myT.position;
-			v2.y = tempy2;
+			v2.y += 0.2f;
 			myT.position = v2;
 				yield return null;
 		}
 		while(myT.position.y > posy){
-			var tempy3 = myT.position.y - 0.2f;
 			var v3 = myT.position;
-			v3.y = tempy3;
+			v3.y -= 0.2f;
 			myT.position = v3;
 				yield return null;
 	
@@ -192,15 +189,13 @@ public class ball : MonoBehaviour
 		public  IEnumerator  shootOff (){
 		var posy= myT.position.y + 3;
 		var vel = 0f;
-		var tempy3= 0f;
 		var v3= myT.position;
 		// The selector is hidden so it does not fly off with the ball.
 		mySelector.active = false;
 	while(myT.position.y < posy){
 			vel += Time.deltaTime * 2;
-			tempy3 = myT.position.y + vel;
 			v3= myT.position;
-			v3.y = tempy3;
+			v3.y += vel;
 			myT.position = v3;
 			
 			yield return null;
